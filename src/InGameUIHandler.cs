@@ -485,8 +485,8 @@ public class InGameUIHandler : MonoBehaviour
 	void SetPlusButtonState (bool Visibility)
 	{
         obj_PlusButton.SetActive(Visibility);
-        // The + button's parent needs a ButtonClickAnimation component, or this throws.
-        obj_PlusButton.transform.parent.GetComponent<ButtonClickAnimation>().enabled = Visibility;
+        // The + button's parent needs a UIButtonClickAnimation component, or this throws.
+        obj_PlusButton.transform.parent.GetComponent<UIButtonClickAnimation>().enabled = Visibility;
     }
 
 	#region _INGAME COIN SHOP

@@ -315,9 +315,11 @@ public class UpgradeManager : MonoBehaviour {
 	}
 
 	public void Call_UnlockAllVehiclesPage( bool _status ) {
+		mg_UAVehicles.SetActive(_status);
 	}
 
 	public void Call_UnlockAllLevelsPage( bool _status ) {
+		mg_UALevels.SetActive(_status);
 	}
 	
 }
