@@ -653,24 +653,20 @@ public class InGameUIHandler : MonoBehaviour
         while (true)
         {
             yield return wtend;
-            // The count rises 50 per frame. It stops once it reaches levelRewards, which is not
-            // the doubled total, so the final text shows levelRewards.
+            // The count rises 50 per frame until it reaches the doubled reward, shows it, and ends.
             animatingScore = animatingScore + 50;
             doubleCoinsTxt.text = animatingScore.ToString();
-            if (animatingScore >= levelRewards && isShownDone == false)
+            if (animatingScore >= rewards * 2 && isShownDone == false)
             {
-                print("Exists in this condition ...." + animatingScore + " _" + levelRewards);
-                doubleCoinsTxt.text = ""+ levelRewards;
-                // This makes a new enumerator instead of stopping the running one, and isShownDone
-                // only skips this block. The loop keeps counting every frame after that.
-                StopCoroutine(ScoreDoubleAnim());
+                print("Exists in this condition ...." + animatingScore + " _" + rewards * 2);
+                doubleCoinsTxt.text = ""+ rewards * 2;
                 Invoke("delayHide", 0.1f);
                 // ShowLCPage is an IEnumerator called without StartCoroutine, so this call does
                 // not run its body.
                 ShowLCPage(0.3f);
                 isShownDone = true;
                 Invoke("ShowUR_Admob", 0.6f);
-
+                yield break;
             }
         }
 

@@ -244,17 +244,16 @@ public class TweenHandler : MonoBehaviour {
 										iTween.ValueTo(gameObject , iTween.Hash(new object[]{"from" , gameObject.GetComponent<UnityEngine.UI.Text>().color.a ,"to",0 , "Time"  ,mf_Time ,"delay"  ,mf_RevDelay , "easetype"  ,effectType  ,   "onupdate" , "TextFade"  , "oncomplete" ,"OnTextFadeReverseComplete"  , "oncompletetarget"  , gameObject  }));
 								}
 								else {
-										// Image fades toward the alpha that was captured in
-										// Set_InitialPos; OnSpriteFadeReverseComplete then forces
-										// 0 anyway.
-										iTween.ValueTo(gameObject , iTween.Hash(new object[]{"from" , gameObject.GetComponent<UnityEngine.UI.Image>().color.a ,"to",mc_Originalcolor.a , "Time"  ,mf_Time ,"delay"  ,mf_RevDelay , "easetype"  ,effectType  ,   "onupdate" , "SpriteFade"  , "oncomplete" ,"OnSpriteFadeReverseComplete"  , "oncompletetarget"  , gameObject  }));
+										// Image fades down to 0 alpha, the hidden state of
+										// Set_InitialPos, as the text does.
+										iTween.ValueTo(gameObject , iTween.Hash(new object[]{"from" , gameObject.GetComponent<UnityEngine.UI.Image>().color.a ,"to",0 , "Time"  ,mf_Time ,"delay"  ,mf_RevDelay , "easetype"  ,effectType  ,   "onupdate" , "SpriteFade"  , "oncomplete" ,"OnSpriteFadeReverseComplete"  , "oncompletetarget"  , gameObject  }));
 								}
 						}
 						else if( m_EffectType == e_EffectType.ImageFill) {
 									iTween.ValueTo(gameObject,iTween.Hash("from", mf_FillVal ,"to",0,"looptype" , loopType ,"Time" , mf_Time , "easeType" , effectType , "delay", 0,"onupdate", "ChangeVal")) ;
 						}
 						if(mb_WithAlphaFade) {
-							iTween.ValueTo(gameObject , iTween.Hash(new object[]{"from" , gameObject.GetComponent<UnityEngine.UI.Image>().color.a ,"to",mc_Originalcolor.a , "Time"  ,mf_Time  ,"delay"  ,0 , "easetype"  ,effectType  ,   "onupdate" , "SpriteFade"  , "oncomplete" ,"OnSpriteFadeReverseComplete"  , "oncompletetarget"  , gameObject  }));
+							iTween.ValueTo(gameObject , iTween.Hash(new object[]{"from" , gameObject.GetComponent<UnityEngine.UI.Image>().color.a ,"to",0 , "Time"  ,mf_Time  ,"delay"  ,0 , "easetype"  ,effectType  ,   "onupdate" , "SpriteFade"  , "oncomplete" ,"OnSpriteFadeReverseComplete"  , "oncompletetarget"  , gameObject  }));
 						}
 						if(mb_isBG) {
 							// Turned off right away, while the other reverse tweens are still

@@ -194,9 +194,8 @@ public class UpgradeManager : MonoBehaviour {
 							Invoke ("OnShareSuccess", 1.5f);
 							break;
 						case "Btn_NextUpgrade" :
-							// The limit of 21 here differs from the 35 in DisplayVehicle, and both
-							// can exceed mg_Vehicles.
-							if(mi_VehicleID < 21) {
+							// Stops at the last of mg_Vehicles, as DisplayVehicle's Next button does.
+							if(mi_VehicleID < mg_Vehicles.Length - 1) {
 								mi_VehicleID++;
 								DisplayVehicle();
 							}
@@ -234,7 +233,7 @@ public class UpgradeManager : MonoBehaviour {
 						// Buttons tween out now and Set_Details tweens them back in 0.25 s later,
 						// once the new vehicle is shown.
 						mg_Btns.GetComponent<PageAnimHandler>().Call_TweenOut();
-						if(mi_VehicleID < 35) {
+						if(mi_VehicleID < mg_Vehicles.Length - 1) {
 						mg_BtnNext.SetActive(true);
 						}
 						else {

@@ -63,6 +63,8 @@ public class JobTests {
 		Assert.True(Shown("Btn_PrevUpgrade"));
 		Do("OnBtnClick Btn_PrevUpgrade", "wait 0.3");
 		Assert.True(Shown("Vehicle0") && !Shown("Btn_PrevUpgrade"));
+		for (int i = 0; i < 5; i++) Do("OnBtnClick Btn_NextUpgrade", "wait 0.3");
+		Assert.True(Shown("Vehicle4") && !Shown("Btn_NextUpgrade"));
 	}
 
 	[Fact]
@@ -291,6 +293,8 @@ public class JobTests {
 		Assert.Equal(1200, StaticVariables.iTotalCoins);
 		Assert.Equal("1200", Text("txt_Rewards"));
 		Assert.False(Shown("preLCScoreDoublePopup"));
+		Do("wait 1");
+		Assert.Equal("1200", Text("doubleCoinsTxt"));
 		Start("F_Game");
 		Do("ShowLCPage", "wait 1", "doubleMyScore_Skip");
 		Assert.Equal(600, StaticVariables.iTotalCoins);
@@ -329,7 +333,9 @@ public class JobTests {
 		Start("F_Upgrade");
 		Do("wait 0.5");
 		Assert.Equal(1f, Obj("UpgradeFade").GetComponent<Image>().color.a);
-		Do("OnBtnClick Btn_Store", "wait 0.5");
+		Do("OnBtnClick Btn_Store", "wait 0.15");
+		Assert.True(Obj("UpgradeFade").GetComponent<Image>().color.a is > 0f and < 1f);
+		Do("wait 0.35");
 		Assert.Equal(new Vector2(0f, 0f), At("mg_StorePanel"));
 		Assert.Equal(1f, Obj("StoreBar").GetComponent<Image>().fillAmount);
 		Assert.Equal(0f, Obj("UpgradeFade").GetComponent<Image>().color.a);

@@ -124,10 +124,6 @@ namespace UnityEngine {
 			EngineLoop.Step(r);
 		}
 
-		public void StopCoroutine (IEnumerator routine) {
-			EngineLoop.routines.RemoveAll(r => r.it == routine);
-		}
-
 		public static void print (object message) { Debug.Log(message); }
 	}
 
