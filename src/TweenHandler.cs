@@ -51,10 +51,11 @@ public class TweenHandler : MonoBehaviour {
 	public bool mb_IsText;
 	public RectTransform m_rect;
 	/// <summary>
-	/// Resting position saved in Set_InitialPos before the panel is pushed off screen; Call_Anim
-	/// slides back to it.
+	/// Resting position saved in Set_InitialPos, on the first enable only, before the panel is
+	/// pushed off screen; Call_Anim slides back to it.
 	/// </summary>
 	public Vector2 mv_PosVec;
+	bool mb_PosSaved;
 	public Color mc_Originalcolor = Color.white;
 	#endregion
 
@@ -81,9 +82,12 @@ public class TweenHandler : MonoBehaviour {
 	/// </summary>
 	void Set_InitialPos () {
 					if( m_EffectType == e_EffectType.Slide) {
-							// This must come before the offset below, or the off-screen position
-							// would be stored as the target.
-							mv_PosVec = m_rect.anchoredPosition;
+							// This must come before the offset below, and only once, or the off-screen
+							// position would be stored as the target.
+							if(!mb_PosSaved) {
+								mv_PosVec = m_rect.anchoredPosition;
+								mb_PosSaved = true;
+							}
 							if(m_SlideFrom == e_SlideFrom.Left) {
 								// 1500 units is taken as far enough to sit outside the canvas;
 								// Reverse_Anim uses the same distance, so change both together.

@@ -342,6 +342,11 @@ public class JobTests {
 		Do("OnBtnClick Btn_LSBack", "wait 0.5");
 		Assert.Equal(new Vector2(1500f, 0f), At("mg_StorePanel"));
 		Assert.Equal(0f, Obj("StoreBar").GetComponent<Image>().fillAmount);
+		// A page hidden while slid out, then shown again, still slides back to where it rests.
+		Obj("mg_Store").SetActive(false);
+		Obj("mg_Store").SetActive(true);
+		Do("OnBtnClick Btn_Store", "wait 0.5");
+		Assert.Equal(new Vector2(0f, 0f), At("mg_StorePanel"));
 	}
 
 	[Fact]
