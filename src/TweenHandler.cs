@@ -160,7 +160,6 @@ public class TweenHandler : MonoBehaviour {
 		}
 		else if( m_EffectType == e_EffectType.AlphaFade) {
 				if(mb_IsText) {
-					mc_Originalcolor = mc_Originalcolor;
 							// The time is cut by 0.1 s, so the fade ends that much earlier than
 							// the other tweens; the completion callback then sets the exact alpha.
 							iTween.ValueTo(gameObject , iTween.Hash(new object[]{"from" , gameObject.GetComponent<UnityEngine.UI.Text>().color.a ,"to",mf_AlphaVal , "Time"  ,mf_Time - 0.1f  ,"delay"  ,mf_Delay , "easetype"  ,effectType  ,   "onupdate" , "TextFade"  , "oncomplete" ,"OnTextFadeComplete"  , "oncompletetarget"  , gameObject  }));
