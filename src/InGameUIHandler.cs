@@ -442,14 +442,9 @@ public class InGameUIHandler : MonoBehaviour
 
 	void SetUnlockButtonVisibility ()
 	{
-		bool bHideUnlockVahicleButton  = false;
-
 		// The vehicle unlock buttons are hidden only when the unlock string equals the reference
 		// string, meaning every vehicle is owned.
 		if (StaticVariables.strUnlockedVehicles  ==  StaticVariables.strUnlockedVehiclesRef)
-            bHideUnlockVahicleButton = true;
-
-        if (bHideUnlockVahicleButton)
         {
             btn_UnlockVehicles_VS.SetActive(false);
             btn_UnlockVehicles_LC.SetActive(false);
@@ -552,7 +547,7 @@ public class InGameUIHandler : MonoBehaviour
 		// Level bonus is ceil(100 * (L - (L-1)/2)), which is ceil(50 * (L+1)). For example, level
 		// 1 gives 100, level 4 gives 250, and level 9 reaches the cap of 500 applied just below.
 		// In any other mode the bonus stays at 100.
-		levelRewards =  Mathf.CeilToInt(100 * ( (float)StaticVariables.iCurrentLevel - ((float)(StaticVariables.iCurrentLevel - 1)/2)));
+		levelRewards =  Mathf.CeilToInt(100 * ( StaticVariables.iCurrentLevel - ((float)(StaticVariables.iCurrentLevel - 1)/2)));
 		}
         if (levelRewards > 500) 
         {
@@ -731,7 +726,7 @@ public class InGameUIHandler : MonoBehaviour
         {
             // The failed page gets half the win formula, ceil(25 * (L+1)), capped at 250. For
             // example, level 4 gives 125. There is no per-level table bonus on this page.
-            levelRewards = Mathf.CeilToInt(50 * ((float)StaticVariables.iCurrentLevel - ((float)(StaticVariables.iCurrentLevel - 1) / 2)));
+            levelRewards = Mathf.CeilToInt(50 * (StaticVariables.iCurrentLevel - ((float)(StaticVariables.iCurrentLevel - 1) / 2)));
         }
         if (levelRewards > 250)
         {
@@ -1088,8 +1083,7 @@ public class InGameUIHandler : MonoBehaviour
 	public void DisableAirTime ()
 	{
         // Destroying the component stops the pulse, but the object keeps its current scale.
-        iTween i = Airtime_val.GetComponent<iTween>();
-        Destroy(i);
+        Destroy(Airtime_val.GetComponent<iTween>());
        
     }
 	
