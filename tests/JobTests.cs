@@ -1,5 +1,5 @@
-// One short test a job of ../shared/JOBS.md, each through the scene as example/ builds and runs
-// it, then the rules those jobs rest on.
+// One short test a job that the scripts offer, each through the scene as example/ builds and
+// runs it, then the rules those jobs rest on.
 using System;
 using System.Collections;
 using System.Linq;
@@ -37,7 +37,7 @@ public class JobTests {
 
 	#region Upgrade scene
 	[Fact]
-	public void U1_OpenShowsCoinsVehicleAndPages () {
+	public void OpenShowsCoinsVehicleAndPages () {
 		Start("F_Upgrade", () => { StaticVariables.iTotalCoins = 700; StaticVariables.sv_icurrentCar = 1; });
 		Do("wait 1");
 		Assert.Equal("700", Text("Text_TotalCoins"));
@@ -53,7 +53,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void U2_NextAndPrevBrowseVehicles () {
+	public void NextAndPrevBrowseVehicles () {
 		Start("F_Upgrade");
 		Assert.False(Shown("Btn_PrevUpgrade"));
 		Do("OnBtnClick Btn_NextUpgrade");
@@ -68,7 +68,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void U3_BuyWithEnoughCoinsUnlocks () {
+	public void BuyWithEnoughCoinsUnlocks () {
 		Start("F_Upgrade", () => StaticVariables.iTotalCoins = 2000);
 		Do("OnBtnClick Btn_NextUpgrade", "wait 0.3", "OnBtnClick Bnt_Buy");
 		Assert.Equal(1000, StaticVariables.iTotalCoins);
@@ -87,7 +87,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void U4_ShareUnlocksSecondVehicleAfterDelay () {
+	public void ShareUnlocksSecondVehicleAfterDelay () {
 		Start("F_Upgrade");
 		Do("OnBtnClick Btn_FBShare", "wait 1.4");
 		Assert.Equal("10000", StaticVariables.strUnlockedVehicles);
@@ -96,7 +96,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void U5_PlayOpensLevelSelection () {
+	public void PlayOpensLevelSelection () {
 		Start("F_Upgrade", () => StaticVariables.iUnlockLevels = 3);
 		Do("OnBtnClick Btn_Play", "wait 0.5");
 		Assert.Equal(UpgradeManager.e_PageState.LevelSelection, UpgradeManager._instance.m_PageState);
@@ -125,7 +125,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void U6_FreeRoamOnlyWithThePref () {
+	public void FreeRoamOnlyWithThePref () {
 		Start("F_Upgrade");
 		Do("OnBtnClick Btn_Freerome");
 		Assert.Equal("F_Upgrade", EngineLoop.loadedScene);
@@ -136,7 +136,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void U7_StoreBackAndMoreGames () {
+	public void StoreBackAndMoreGames () {
 		Start("F_Upgrade");
 		Do("OnBtnClick Btn_Store", "wait 0.5");
 		Assert.Equal(new Vector2(0f, 0f), At("mg_StorePanel"));
@@ -152,7 +152,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void U8_UnlockAllPopupsShowAndClose () {
+	public void UnlockAllPopupsShowAndClose () {
 		Start("F_Upgrade", () => { UpgradeManager._iVehiclecount = 3; UpgradeManager._iLevelscount = 4; });
 		Assert.True(Shown("mg_UAVehicles"));
 		Do("OnBtnClick Btn_CloseUnlockVehicles", "OnBtnClick Btn_Play");
@@ -163,7 +163,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void U9_OpenLevelLoadsGameAtThatLevel () {
+	public void OpenLevelLoadsGameAtThatLevel () {
 		Start("F_Upgrade", () => StaticVariables.iUnlockLevels = 3);
 		Do("OnBtnClick Btn_Play", "OnLevelBtnClick 3");
 		Assert.Equal("F_Game", EngineLoop.loadedScene);
@@ -182,7 +182,7 @@ public class JobTests {
 
 	#region Game scene
 	[Fact]
-	public void G1_LevelStartsWithChosenCarDriving () {
+	public void LevelStartsWithChosenCarDriving () {
 		Start("F_Game", () => StaticVariables.sv_icurrentCar = 2);
 		Do("wait 0.3");
 		Assert.True(Shown("Level1") && Shown("mg_HelpObj") && !Shown("freemode"));
@@ -212,7 +212,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void G2_PauseResumeRetryAndMenu () {
+	public void PauseResumeRetryAndMenu () {
 		Start("F_Game");
 		Do("OnButtonClick Pause", "wait 0.1");
 		Assert.Equal(0f, Time.timeScale);
@@ -232,7 +232,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void G3_CameraAndControlsSwitch () {
+	public void CameraAndControlsSwitch () {
 		Start("F_Game");
 		Do("OnButtonClick Camera");
 		Assert.Equal(6f, InGameUIHandler.Instance._camScript.distance);
@@ -244,7 +244,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void G4_HudCalls () {
+	public void HudCalls () {
 		Start("F_Game");
 		Do("UpdateAirTime 2.5", "UpdateProgressBarOfGas 0.4", "UpdateDamageVal 0.3", "EnableAirTime", "wait 0.2");
 		Assert.Equal("2.500 sec", Text("txt_AirTimeVal"));
@@ -260,7 +260,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void G5_LevelCompleteAddsRewardAndUnlocksNext () {
+	public void LevelCompleteAddsRewardAndUnlocksNext () {
 		Start("F_Game", () => { StaticVariables.iCurrentLevel = 3; StaticVariables.iUnlockLevels = 3; StaticVariables.iTotalCoins = 50; });
 		Do("UpdateAirTime 2.5", "set VehicleController.damageVal 40", "ShowLCPage", "wait 1");
 		Assert.Equal(1200, StaticVariables.iTotalCoins);
@@ -287,7 +287,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void G6_DoubleTheReward () {
+	public void DoubleTheReward () {
 		Start("F_Game");
 		Do("ShowLCPage", "wait 1", "doubleMyScoreWithVideo", "wait 2");
 		Assert.Equal(1200, StaticVariables.iTotalCoins);
@@ -304,7 +304,7 @@ public class JobTests {
 	[Theory]
 	[InlineData(4, 260, "125")]
 	[InlineData(12, 385, "250")]
-	public void G7_LevelFailedAddsHalfBonusCapped (int level, int reward, string levelBonus) {
+	public void LevelFailedAddsHalfBonusCapped (int level, int reward, string levelBonus) {
 		Start("F_Game", () => StaticVariables.iCurrentLevel = level);
 		Do("UpdateAirTime 1.5", "set VehicleController.damageVal 40", "ShowLFPage", "wait 1");
 		Assert.Equal(reward, StaticVariables.iTotalCoins);
@@ -317,7 +317,7 @@ public class JobTests {
 
 	#region Parts used by both
 	[Fact]
-	public void C1_PressShakesScaleAndItComesBack () {
+	public void PressShakesScaleAndItComesBack () {
 		Start("F_Upgrade");
 		Do("press Btn_Play", "wait 0.04");
 		Assert.NotEqual(1f, Obj("Btn_Play").transform.localScale.x);
@@ -326,7 +326,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void C2_TweensSlideScaleFadeAndFillInAndOut () {
+	public void TweensSlideScaleFadeAndFillInAndOut () {
 		Start("F_Game");
 		Do("ShowLCPage", "wait 0.1");
 		Assert.True(Obj("obj_LCPanel").transform.localScale.x is > 0f and < 1f);
@@ -350,7 +350,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void C3_MoreGamesCountTakesItsOwnText () {
+	public void MoreGamesCountTakesItsOwnText () {
 		Start("F_Upgrade");
 		Assert.Same(Obj("MoreGamesCount").GetComponent<Text>(), Find<UpdateMoregamesCount>()._CountText);
 	}
